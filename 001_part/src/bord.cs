@@ -4,6 +4,10 @@ using UnityEngine;
 [Serializable]
 public partial class bord : MonoBehaviour
 {
+    // 1 bottom-left, 2 bottom-right, set in the inspector.
+    public int type;
+    public Camera cam;
+
     public bord()
     {
     }

@@ -6,6 +6,7 @@ public class GameManager : MonoBehaviour
     public static GameManager Instance;
     public EasyTouch easyTouch;
     public enum GameState { WatingToPlay, Playing, GameOver }
+    public enum Windows { GameOver = 2, EndStage = 3 }
     public GameState gamestate;
     public GameObject windowStart, windowInGame, windowGameOver, windowWin;
     public List<GameObject> windows = new List<GameObject>();
@@ -59,6 +60,11 @@ public class GameManager : MonoBehaviour
         {
             Application.Quit();
         }
+    }
+
+    public void ShowWindow(Windows window)
+    {
+        ShowWindow((int)window);
     }
 
     /// <summary>
