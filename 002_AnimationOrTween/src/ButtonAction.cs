@@ -53,6 +53,7 @@ public class ButtonAction : MonoBehaviour
     /// </summary>
     public void Action()
     {
+        AudioManager.Instance.PlayGUISound(soundToPlay);
         GameManager.Instance.ButtonAction(gameObject);
     }
 }

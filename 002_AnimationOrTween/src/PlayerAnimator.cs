@@ -101,6 +101,8 @@ public class PlayerAnimator : MonoBehaviour
 	void CalculateParameters()
 	{
 		// Frame time shrinks as speed grows: speed 5 gives 1/20 = 0.05 s per frame.
+		// While stopped it keeps the last one: an endless wait would stall SpriteAnimator for good.
+		if(speed > 0)
 		animationDelay = 1/ (speed * 4) ;
 		if(heat<= 0)
 		{
