@@ -195,3 +195,21 @@ public class GameTests
 		Assert.True(Application.isQuitting);
 	}
 }
+
+public class AnimatorAndMusicTests
+{
+	[Fact]
+	public void TheBackgroundShowsEachOfItsSprites()
+	{
+		Host.Load();
+		TextureAnimator animator = StageManager.Instance.background.GetComponent<TextureAnimator>();
+		HashSet<string> seen = new HashSet<string>();
+		for (float t = 0; t < animator.tileDelay * animator.spritesAnimationRun.Count; t += Host.Frame)
+		{
+			seen.Add(Host.Shown(animator.gameObject));
+			Scene.RunFrame(Host.Frame);
+		}
+		Assert.Equal(animator.spritesAnimationRun.Select(s => s.name).OrderBy(n => n), seen.OrderBy(n => n));
+	}
+
+}

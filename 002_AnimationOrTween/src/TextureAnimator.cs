@@ -23,8 +23,8 @@ public class TextureAnimator : MonoBehaviour
 		while(animating)
 		{
 			sprite++;
-			// Cycles indices 0 to Count-2; the last sprite in the list is never shown.
-			if(sprite > spritesAnimationRun.Count-2)
+			// Cycles indices 0 to Count-1, so every sprite in the list is shown in turn.
+			if(sprite > spritesAnimationRun.Count-1)
 			{
 				sprite = 0;
 			}
