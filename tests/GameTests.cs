@@ -212,4 +212,18 @@ public class AnimatorAndMusicTests
 		Assert.Equal(animator.spritesAnimationRun.Select(s => s.name).OrderBy(n => n), seen.OrderBy(n => n));
 	}
 
+	[Fact]
+	public void DelayedMusicStartsAfterItsDelayAndFadesIn()
+	{
+		Host.Load();
+		AudioManager audio = AudioManager.Instance;
+		audio.StartMusic(audio.gameOver, 1, 0.5f);
+		Host.Command("run 0.9");
+		Assert.Equal("intro", audio.audioSourcePrefab1.clip.name);
+		Host.Command("run 0.2");
+		Assert.Equal(("gameOver", false, true), (audio.audioSourcePrefab1.clip.name, audio.audioSourcePrefab1.loop, audio.audioSourcePrefab1.isPlaying));
+		Assert.InRange(audio.audioSourcePrefab1.volume, 0, 0.5f);
+		Host.Command("run 0.5");
+		Assert.Equal(1, audio.audioSourcePrefab1.volume);
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,7 +42,24 @@ public class AudioManager : MonoBehaviour
 
     public void StartMusic(AudioClip audioClip, float delay, float tweenTime)
     {
-        
+        StartCoroutine(StartMusicTweened(audioClip, delay, tweenTime));
+    }
+
+    /// <summary>
+    /// Starts the clip after delay seconds, its volume rising from 0 to 1 over tweenTime seconds.
+    /// </summary>
+    IEnumerator StartMusicTweened(AudioClip audioClip, float delay, float tweenTime)
+    {
+        yield return new WaitForSeconds(delay);
+        float startTime = Time.time;
+        audioSourcePrefab1.volume = 0;
+        StartMusic(audioClip);
+        while (Time.time < startTime + tweenTime)
+        {
+            audioSourcePrefab1.volume = (Time.time - startTime) / tweenTime;
+            yield return 0;
+        }
+        audioSourcePrefab1.volume = 1;
     }
 
     public void StopMusic()
