@@ -112,7 +112,7 @@ namespace UnityEngine
 				Rigidbody2D body = g.GetComponent<Rigidbody2D>();
 				BoxCollider2D box = g.GetComponent<BoxCollider2D>();
 				body.velocity += (new Vector2(0, -9.81f) + body.force * (1 / body.mass)) * seconds;
-				body.force = new Vector2(0, 0);
+				body.force = Vector2.zero;
 				float oldBottom = Min(box).y;
 				g.transform.position += (Vector3)(body.velocity * seconds);
 				Vector2 min = Min(box), max = Max(box);
@@ -253,6 +253,7 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
