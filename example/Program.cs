@@ -154,8 +154,10 @@ public static class Host
 			+ $"music={music.clip?.name}{(music.loop ? " looping" : "")}{(music.isPlaying ? " playing" : " stopped")} gui={AudioManager.Instance.audioSourcePrefab2.clip?.name} "
 			+ $"player={p.playerState}/{p.playerRunningState} x={p.transform.position.x:0.00} y={p.transform.position.y:0.00} heat={p.heat:0.0} speed={p.speed:0.00} "
 			+ $"sprite={Shown(p.gameObject)} fire={Shown(stage.fireAnimator.gameObject)} background={Shown(stage.background)} "
-			+ $"damage={(stage.damageUp.gameObject.activeInHierarchy ? "on" : "off")} items={stage.itemsInGame.Count(i => i.activeInHierarchy)} camera={p.cameraGame.transform.position.x:0.00}";
+			+ $"damage={(stage.damageUp.gameObject.activeInHierarchy ? "on" : "off")} items={ItemsLeft} camera={p.cameraGame.transform.position.x:0.00}";
 	}
+
+	public static int ItemsLeft => StageManager.Instance.itemsInGame.Count(i => i.activeInHierarchy);
 
 	public static string Shown(GameObject g) => g.GetComponent<SpriteRenderer>().sprite?.name;
 }

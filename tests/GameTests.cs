@@ -34,16 +34,14 @@ public class GameTests
 		return seen;
 	}
 
-	static int ItemsLeft => Stage.itemsInGame.Count(i => i.activeInHierarchy);
-
 	// Runs to the next item taken, and gives its name with the heat that changed in that frame.
 	static (string, float) NextItem()
 	{
-		int left = ItemsLeft;
+		int left = Host.ItemsLeft;
 		float heat = 0;
 		RunUntil(() =>
 		{
-			if (ItemsLeft < left) return true;
+			if (Host.ItemsLeft < left) return true;
 			heat = Player.heat;
 			return false;
 		});
@@ -172,7 +170,7 @@ public class GameTests
 		Assert.InRange(Player.cameraGame.transform.position.x, 66, 68);
 		Host.Command("click Button - Win");
 		Assert.Equal(("Window - Win", "ending", true), (Window, Music.clip.name, Music.loop));
-		Assert.Equal((PlayerAnimator.PlayerState.WaitingToRun, 11f, 7), (Player.playerState, X, ItemsLeft));
+		Assert.Equal((PlayerAnimator.PlayerState.WaitingToRun, 11f, 7), (Player.playerState, X, Host.ItemsLeft));
 		Host.Command("click Button - Restart");
 		Assert.Equal(("Window - Start", "intro"), (Window, Music.clip.name));
 	}
