@@ -148,6 +148,8 @@ public class GameTests
 		RunUntil(() => Player.speed > 0);
 		Assert.InRange(Time.time, end, end + 0.1f);
 		Assert.False(Stage.damageUp.gameObject.activeInHierarchy);
+		// The run animation goes on after the pause.
+		Assert.True(Watch(Time.time + 0.5f, () => Host.Shown(Player.gameObject)).Count > 2);
 	}
 
 	[Fact]

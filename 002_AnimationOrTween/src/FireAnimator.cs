@@ -75,7 +75,7 @@ public class FireAnimator : MonoBehaviour
             {
                 spriteRenderer.sprite = spritesAnimationRun[sprite];
             }
-            yield return new WaitForSeconds(burnDelay);
+            yield return new WaitForSeconds(shutdownDelay);
         }
     }
 

@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
             ShowWindow(4);
             StageManager.Instance.Restart();
         }
-        if (button == "Button - Win")
+        else if (button == "Button - Win")
         {
             ShowWindow(4);
             StageManager.Instance.Restart();

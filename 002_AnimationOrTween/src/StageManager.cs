@@ -66,6 +66,7 @@ public class StageManager : MonoBehaviour
 		{
 			Destroy(item);
 		}
+		itemsInGame.Clear();
 		// Items are rebuilt from itemList, so picked-up items reappear.
 		GeneratedItems();
 		PlayerAnimator.Instance.WaitingToRun();
