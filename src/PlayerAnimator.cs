@@ -113,7 +113,7 @@ public class PlayerAnimator : MonoBehaviour
 			if(losingHeat)
 			heat -= losingHeatRate * Time.deltaTime;
 			// The slider takes 0..1, so heat 75 shows as 0.75.
-			slider.value = (float)(heat/100);
+			slider.value = heat/100;
 			// Bands are heat 50 and above, then down to losingSpeedHeatTreshold, then below it,
 			// where speed also drops 1 per second.
 			if(heat>=50)
@@ -159,7 +159,7 @@ public class PlayerAnimator : MonoBehaviour
 	public void TranslatePlayer ()
 	{
 		// Keeps the current vertical velocity so gravity and jumps are not overwritten each frame.
-		rigidbody2D.velocity =(Vector2)(new Vector3(1,0,0) *speed +new Vector3(0,rigidbody2D.velocity.y,0));
+		rigidbody2D.velocity =new Vector3(1,0,0) *speed +new Vector3(0,rigidbody2D.velocity.y,0);
 	}
 	public void Jump ()
 	{
