@@ -194,15 +194,15 @@ public class StageManager : MonoBehaviour
 	}
 	void GeneratedMontains()
 	{
-		int treeCount = Mathf.CeilToInt( stageLenght/ mountainsOffsets);
+		int mountainCount = Mathf.CeilToInt( stageLenght/ mountainsOffsets);
 		float position = 0+2;
-		for(int i=0; i<treeCount;i++)
+		for(int i=0; i<mountainCount;i++)
 		{
-			GameObject masterTrees = new GameObject();
-			masterTrees.name = "Mountains";
+			GameObject masterMountains = new GameObject();
+			masterMountains.name = "Mountains";
 			Vector3 positionGround = new Vector3(position,mountainsY,mountainsZ);
-			GameObject currentTree = Instantiate(mountainsL3[Random.Range(0,mountainsL3.Count)],positionGround,Quaternion.identity) as GameObject;
-			currentTree.transform.parent = masterTrees.transform;
+			GameObject currentMountain = Instantiate(mountainsL3[Random.Range(0,mountainsL3.Count)],positionGround,Quaternion.identity) as GameObject;
+			currentMountain.transform.parent = masterMountains.transform;
 			position += mountainsOffsets + Random.Range(0f,4f);
 		}
 		

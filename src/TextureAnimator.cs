@@ -16,9 +16,9 @@ public class TextureAnimator : MonoBehaviour
 	void Start () 
 	{
 		animating = true;
-		StartCoroutine(FireBurning());
+		StartCoroutine(TextureAnimating());
 	}
-	IEnumerator FireBurning()
+	IEnumerator TextureAnimating()
 	{
 		while(animating)
 		{
